@@ -496,14 +496,14 @@ public class CarParkGameRule : MonoBehaviour
         player.SetActive(false);
 
         followCamera.ChangeCameraByName("Camera2");
-        followCamera.target = ((RideTriger)note.data["RideCar"]).car.transform;
+        followCamera.target = ((GoUpTriger)note.data["RideCar"]).car.transform;
 
      
     }
     void UnRideCar(NotificationCenter.Notification note)
     {
         player.SetActive(true);
-        player.transform.position = ((RideTriger)note.data["RideCar"]).transform.position;
+        player.transform.position = ((GoUpTriger)note.data["RideCar"]).transform.position;
 
         followCamera.ChangeCameraByName("Camera1");
         followCamera.target = player.transform;
@@ -666,6 +666,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void OnNextLevel()
     {
+        TimeManager.scale = 1f;
 
         // A missing next level or one with no positive Time counts as the end and returns to the
         // cover scene.

@@ -51,12 +51,9 @@ public class Cover : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Hides the panel without clearing isSettingOpen, so the next OnSetting press may hide it
-	/// again first.
-	/// </summary>
 	public void OnCloseSetting ()
 	{
+		isSettingOpen = false;
 		UITween.HideTween ("Setting");
 	}
 

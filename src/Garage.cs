@@ -285,8 +285,8 @@ public class Garage : SDKComponent
     }
     public void FullUpgradeSuccess()
     {
-        // Only one level is added for the full-upgrade purchase.
-        GetNowCar().currentLevel++;
+        // The full-upgrade purchase raises the car straight to its top level.
+        GetNowCar().currentLevel = GetNowCar().maxLevel;
         MasterAudio.PlaySound("upgrade");
         FreashPage();
     }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>Game-wide time scale.</summary>
+public static class TimeManager
+{
+    public static float scale
+    {
+        get { return Time.timeScale; }
+        set { Time.timeScale = value; }
+    }
+}

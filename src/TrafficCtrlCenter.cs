@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>Traffic around the player's bus; the stand-in world has no other traffic.</summary>
+public class TrafficCtrlCenter : MonoBehaviour
+{
+    public Transform playerTarget;
+}

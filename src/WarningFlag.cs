@@ -1,0 +1,7 @@
+public enum WarningFlag
+{
+    None,
+    Left,
+    Right,
+    Both
+}
