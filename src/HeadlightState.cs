@@ -1,6 +1,4 @@
 public enum HeadlightState
 {
-    None,
-    Low,
-    High
+    None
 }

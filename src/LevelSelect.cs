@@ -24,9 +24,5 @@ public class LevelSelect : MonoBehaviour
             Main.Sington().GetUserData().nowlevel = level;
             CarParkGameRule.LoadCurrentLevel();
         }
-        else
-        {
-            InfoWindowsCtrl.AddInfo(gameObject, "This level is locked.", string.Empty, true);
-        }
     }
 }

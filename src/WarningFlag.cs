@@ -1,7 +1,4 @@
 public enum WarningFlag
 {
-    None,
-    Left,
-    Right,
-    Both
+    None
 }

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine, written from the game's callers and the team contract, not from
+// Plain stand-in for the Unity engine, written from the game's callers, not from
 // Unity's code; it is not the engine. This file: objects, components, transforms, lifecycle and the Host.
 using System;
 using System.Collections;
@@ -87,8 +87,6 @@ public class MonoBehaviour : Behaviour
 	public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 	public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 		Host.invokes.Add(new Host.Inv { t = this, m = methodName, due = Time.t + time, rep = repeatRate });
-	public void CancelInvoke() => Host.invokes.RemoveAll(i => ReferenceEquals(i.t, this));
-	public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => ReferenceEquals(i.t, this) && i.m == methodName);
 }
 
 public class Transform : Component

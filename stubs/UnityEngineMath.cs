@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine, written from the game's callers and the team contract, not from
+// Plain stand-in for the Unity engine, written from the game's callers, not from
 // Unity's code; it is not the engine. This file: Vector3, Quaternion (left-handed, Euler Z-X-Y, degrees),
 // Color and Mathf.
 using System;
@@ -32,13 +32,7 @@ public struct Vector3
 	public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 	public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 	public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-	public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
-	public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-	{
-		var d = target - current;
-		return d.magnitude <= maxDistanceDelta ? target : current + d.normalized * maxDistanceDelta;
-	}
 	internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
 	internal static Vector3 Div(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 }
@@ -121,18 +115,7 @@ public struct Color
 
 public static class Mathf
 {
-	public const float PI = (float)Math.PI, Infinity = float.PositiveInfinity, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
-	public static float Abs(float f) => Math.Abs(f);
-	public static int Abs(int i) => Math.Abs(i);
-	public static float Min(float a, float b) => a < b ? a : b;
-	public static int Min(int a, int b) => a < b ? a : b;
-	public static float Max(float a, float b) => a > b ? a : b;
-	public static int Max(int a, int b) => a > b ? a : b;
-	public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+	public const float Infinity = float.PositiveInfinity;
 	public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
-	public static float Clamp01(float value) => Clamp(value, 0, 1);
-	public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-	public static float MoveTowards(float current, float target, float maxDelta) =>
-		Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-	public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8);
+	public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
 }

@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine, written from the game's callers and the team contract, not from
+// Plain stand-in for the Unity engine, written from the game's callers, not from
 // Unity's code; it is not the engine. This file: time, input, resources, scenes, prefs, log, physics,
 // attributes and the plain data components.
 using System;
@@ -11,15 +11,13 @@ namespace UnityEngine;
 
 public static class Time
 {
-	internal static double t, ut;
+	internal static double t;
 	public static float deltaTime { get; private set; }
 	public static float unscaledDeltaTime { get; private set; }
 	public static float time => (float)t;
-	public static float unscaledTime => (float)ut;
-	public static int frameCount { get; private set; }
 	public static float timeScale { get; set; } = 1;
-	internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; t += deltaTime; ut += dt; frameCount++; }
-	internal static void Reset() { t = ut = 0; deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
+	internal static void Advance(float dt) { unscaledDeltaTime = dt; deltaTime = dt * timeScale; t += deltaTime; }
+	internal static void Reset() { t = 0; deltaTime = unscaledDeltaTime = 0; timeScale = 1; }
 }
 
 public enum KeyCode
@@ -85,14 +83,11 @@ public static class PlayerPrefs
 	public static void SetFloat(string key, float value) => Put(D.Floats, key, value);
 	public static void SetString(string key, string value) => Put(D.Strings, key, value);
 	public static bool HasKey(string key) => D.Ints.ContainsKey(key) || D.Floats.ContainsKey(key) || D.Strings.ContainsKey(key);
-	public static void DeleteKey(string key) { Del(key); Save(); }
-	public static void DeleteAll() { d = new Data(); Save(); }
 }
 
 public static class Debug
 {
 	public static void Log(object message) => Console.Error.WriteLine(message);
-	public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
 	public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 	public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
 }
@@ -106,9 +101,7 @@ public struct LayerMask
 
 public struct RaycastHit
 {
-	public Vector3 point, normal;
-	public float distance;
-	public Collider collider;
+	public Vector3 point;
 }
 
 public static class Physics

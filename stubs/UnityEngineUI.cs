@@ -1,4 +1,4 @@
-// Plain stand-in for the Unity engine, written from the game's callers and the team contract, not from
+// Plain stand-in for the Unity engine, written from the game's callers, not from
 // Unity's code; it is not the engine. This file: UnityEngine.Events, UnityEngine.UI, UnityEngine.SceneManagement, and the namespaces
 // UnityEngine.XR and UnityEngine.AI that src only names in `using`.
 using System;
@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 	{
 		[SerializeField] List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
-		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
 	}
 }

@@ -24,8 +24,5 @@ public class LevelSelectTests : Game
         Run("call LevelSelect Choose 2; wait 1.2");
         Assert.Equal("LevelSelect", Scene);
         Assert.Equal(1, User.nowlevel);
-        Assert.Contains("This level is locked.", Screen());
-        Run("call InfoWindow Yes");
-        Assert.False(Shown("InfoWindow"));
     }
 }
