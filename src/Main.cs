@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using GameDataEditor;
 
-/// <summary>Game data service: reads the GDE entries every time, so GDEDataManager.Init resets the game.</summary>
+/// <summary>Game data service: reads the GDE entries every time, so GDEDataManager.Init reloads the saved game.</summary>
 public class Main
 {
     static Main instance;

@@ -1,11 +1,13 @@
 // GameDataEditor runtime — working replacement for the Game Data Editor runtime (written from the callers):
 // GDEDataManager.DataDictionary holds the game data file (Resources "gde_data", JSON) as key -> fields;
 // DictionaryExtensions.TryGetCustom gives the typed entry for a key, the same object until the next Init.
+// The entries read and write their fields through GDEField: each change is kept in PlayerPrefs at once
+// (key: entry key + "_" + field name; an item reference by its entry key) and read back on the next start
+// in place of the data file's value, which stays the default.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 using UnityEngine;
 
@@ -15,6 +17,8 @@ namespace GameDataEditor
     {
         static Dictionary<string, object> data;
         internal static readonly Dictionary<string, object> Cache = new Dictionary<string, object>();
+        internal static readonly Dictionary<object, string> Keys = new Dictionary<object, string>();
+        internal static readonly Dictionary<string, object> Values = new Dictionary<string, object>();
 
         public static Dictionary<string, object> DataDictionary { get { if (data == null) Init(); return data; } }
 
@@ -24,6 +28,8 @@ namespace GameDataEditor
             using var doc = JsonDocument.Parse(json);
             data = (Dictionary<string, object>)Read(doc.RootElement);
             Cache.Clear();
+            Keys.Clear();
+            Values.Clear();
         }
 
         static object Read(JsonElement e) => e.ValueKind switch
@@ -49,19 +55,15 @@ namespace GameDataEditor
         static object Get(Dictionary<string, object> dict, Type type, string key)
         {
             if (GDEDataManager.Cache.TryGetValue(key, out var made)) return made;
-            if (key == null || !dict.TryGetValue(key, out var raw)) return null;
+            if (key == null || !dict.ContainsKey(key)) return null;
             var obj = Activator.CreateInstance(type);
             GDEDataManager.Cache[key] = obj;
-            var fields = (Dictionary<string, object>)raw;
-            foreach (var p in type.GetProperties().Where(p => p.CanWrite))
-                if (p.Name == "Key") p.SetValue(obj, key);
-                else if (fields.TryGetValue(p.Name, out var v)) p.SetValue(obj, Convert(dict, p.PropertyType, v));
-            foreach (var f in type.GetFields())
-                if (fields.TryGetValue(f.Name, out var v)) f.SetValue(obj, Convert(dict, f.FieldType, v));
+            GDEDataManager.Keys[obj] = key;
+            type.GetProperty("Key")?.SetValue(obj, key);
             return obj;
         }
 
-        static object Convert(Dictionary<string, object> dict, Type t, object v)
+        internal static object Convert(Dictionary<string, object> dict, Type t, object v)
         {
             if (t.IsPrimitive) return System.Convert.ChangeType(v, t);
             if (t == typeof(string)) return v;
@@ -77,5 +79,31 @@ namespace GameDataEditor
         }
 
         static float F(object o) => System.Convert.ToSingle(o);
+    }
+
+    // A field of an entry: the value saved in PlayerPrefs, else the data file's.
+    public static class GDEField
+    {
+        public static T Get<T>(object entry, string field)
+        {
+            string pref = GDEDataManager.Keys[entry] + "_" + field;
+            if (!GDEDataManager.Values.TryGetValue(pref, out var value))
+            {
+                object raw = !PlayerPrefs.HasKey(pref) ? ((Dictionary<string, object>)GDEDataManager.DataDictionary[GDEDataManager.Keys[entry]]).GetValueOrDefault(field)
+                    : typeof(T) == typeof(int) || typeof(T) == typeof(bool) ? PlayerPrefs.GetInt(pref)
+                    : typeof(T) == typeof(float) ? PlayerPrefs.GetFloat(pref) : PlayerPrefs.GetString(pref);
+                GDEDataManager.Values[pref] = value = DictionaryExtensions.Convert(GDEDataManager.DataDictionary, typeof(T), raw);
+            }
+            return (T)value;
+        }
+
+        public static void Set<T>(object entry, string field, T value)
+        {
+            string pref = GDEDataManager.Keys[entry] + "_" + field;
+            GDEDataManager.Values[pref] = value;
+            if (value is int || value is bool) PlayerPrefs.SetInt(pref, System.Convert.ToInt32(value));
+            else if (value is float f) PlayerPrefs.SetFloat(pref, f);
+            else PlayerPrefs.SetString(pref, value as string ?? GDEDataManager.Keys[value]);
+        }
     }
 }

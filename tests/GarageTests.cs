@@ -255,7 +255,7 @@ public class DailyBonusTests : Game
         Restart();
         Run("call Cover OnPlayer; wait 2.5");
         Assert.False(Shown("Daily"));
-        Assert.Equal(500, User.money);
+        Assert.Equal(550, User.money);
     }
 
     [Fact]

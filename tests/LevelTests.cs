@@ -296,3 +296,24 @@ public class LevelTests : Level
         Assert.Equal(0f, Bus.transform.eulerAngles.y, 3);
     }
 }
+
+public class SavedGameTests : Level
+{
+    [Fact]
+    public void GameDataIsKeptAcrossRestart()
+    {
+        PlayerPrefs.SetInt("FristTime", 1);
+        Run("call Cover OnPlayer; wait 2.5; call Daily Close; call Garage UPgradeCar; call Paint2 OnClick; call WatchAdToUnlockItem Buy");
+        Run("call Garage Play; wait 2.1; call LevelSelect Choose 1; wait 1.2");
+        WinLevel1();
+        int coins = User.money;
+        Restart();
+        var garage = Run("call Cover OnPlayer; wait 1.2; screen");
+        Assert.Contains("Coins: \"" + coins + "\"", garage);
+        Assert.Contains("LevelFill fill 0.20", garage);
+        Assert.Contains("Paint2: \"Paint\"\n      Selected fill 1.00", garage);
+        var levels = Run("call Garage Play; wait 2.1; screen");
+        Assert.Contains("Level 1  stars 3", levels);
+        Assert.Contains("Level 2  stars 0", levels);
+    }
+}
