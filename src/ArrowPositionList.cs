@@ -9,7 +9,7 @@ public class ArrowPositionList : MonoBehaviour
     {
         for (int i = 0; i < positions.Length; i++)
         {
-            if (positions[i].name == cameraName)
+            if (arrow != null && positions[i].name == cameraName)
             {
                 arrow.transform.parent = positions[i];
                 arrow.transform.localPosition = Vector3.zero;

@@ -125,12 +125,12 @@ public class CarParkGameRule : MonoBehaviour
         Invoke("PlayMusic", 0.1f);
 
 
-        // A level built in the editor supplies its own levelCreator and no level data, and its
-        // timer counts up from 1 instead of down.
+        // A level built in the editor supplies its own levelCreator and reads the current level's
+        // data too, and its timer counts up from 1 instead of down.
+        currentLevelData = Main.Sington().GetNowLevelData(level);
         if (!EditorLevel)
         {
             levelCreator = ((GameObject)Instantiate(Resources.Load("Level/Level" + Main.Sington().GetUserData().nowlevel))).GetComponent<LevelCreator>();
-            currentLevelData = Main.Sington().GetNowLevelData(level);
             time = currentLevelData.Time;
         }
         else
@@ -142,13 +142,13 @@ public class CarParkGameRule : MonoBehaviour
 
         for (int i = 0; i < levelCreator.parkingLots.Length; i++)
         {
-            // Because enableOutSideParkingLotOpenDoor defaults to true and any non-null lot passes
-            // the first test, the door trigger is normally enabled for every lot.
-            if (levelCreator.parkingLots[i] != null || enableOutSideParkingLotOpenDoor || levelCreator.parkingLots[i] == levelCreator.startParkingLot || levelCreator.parkingLots[i] == levelCreator.finalParkingLot)
+            // The door trigger is enabled for every lot while enableOutSideParkingLotOpenDoor is set,
+            // otherwise only for the start and final lots; empty slots are skipped.
+            if (levelCreator.parkingLots[i] != null && (enableOutSideParkingLotOpenDoor || levelCreator.parkingLots[i] == levelCreator.startParkingLot || levelCreator.parkingLots[i] == levelCreator.finalParkingLot))
             {
                levelCreator.parkingLots[i].ToggleDoorTrigger(true);
             }
-			else
+			else if (levelCreator.parkingLots[i] != null)
 			{
 				levelCreator.parkingLots[i].ToggleDoorTrigger(false);
 			}
@@ -207,7 +207,7 @@ public class CarParkGameRule : MonoBehaviour
         }
 
         // If no first mission is found, the arrow points to the exit instead.
-        if (!parkingLotArrow.SearchFirstMission())
+        if (parkingLotArrow != null && !parkingLotArrow.SearchFirstMission())
         {
            parkingLotArrow.SearchExit();
         }
@@ -432,7 +432,7 @@ public class CarParkGameRule : MonoBehaviour
 
        
 
-        if(levelCreator.startParkingLot!=null&& levelCreator.startParkingLot.IsParkAreaInParkingLot(userCar.transform))
+        if(parkingLotArrow!=null&&levelCreator.startParkingLot!=null&& levelCreator.startParkingLot.IsParkAreaInParkingLot(userCar.transform))
         {
             parkingLotArrow.SearchExit();
         }
@@ -444,11 +444,11 @@ public class CarParkGameRule : MonoBehaviour
             if (levelCreator.finalPoint != null)
             {
                 levelCreator.finalPoint.SetActive(true);
-                if (levelCreator.lastStopMission != null && levelCreator.lastStopMission == currentParkingMission)
+                if (parkingLotArrow != null && levelCreator.lastStopMission != null && levelCreator.lastStopMission == currentParkingMission)
                 {
                     parkingLotArrow.SearchFinalParking();
                 }
-                else
+                else if (parkingLotArrow != null)
                 {
                     parkingLotArrow.SearchEntrance();
                 }
@@ -470,13 +470,14 @@ public class CarParkGameRule : MonoBehaviour
     }
 
     /// <summary>
-    /// iswin is set on every call, but isComplete makes the win sequence start only once.
+    /// iswin is set on every call, but isComplete makes the win sequence start only once, and
+    /// not after a time-out.
     /// </summary>
     void MissionComplete(NotificationCenter.Notification note)
     {
         iswin = true;
 
-        if (!isComplete)
+        if (!isComplete && !isFail)
         {
             isComplete = true;
             MissionCompleteWithDelay();
@@ -568,8 +569,11 @@ public class CarParkGameRule : MonoBehaviour
         }
 
 
-        // Assumes level data exists for the next level; unlocking happens even with zero stars.
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlcok = true;
+        // Unlocks the next level, when there is one, even with zero stars.
+        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1) != null)
+        {
+            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).isunlcok = true;
+        }
         uiCtrl.SetWinInfo("x"+ realStarsCount, "x" + Main.Sington().GetNowLevelData(level).money, totalBonusStar, "x" +( int)time+"s", "x" + timeRation.ToString(), (int)(time*timeRation), "x" + GetCurrentInCarDancePeople().ToString(), "x" + goodRewardRation, GetCurrentInCarDancePeople() * goodRewardRation);
         // Time and passenger bonus: e.g. 42.7 s left with ratio 1 gives 42, and 5 aboard at 100
         // each gives 500.

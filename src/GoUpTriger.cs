@@ -16,7 +16,8 @@ public class GoUpTriger : MonoBehaviour {
 	
 	void Update () {
 
-		if (Input.GetKeyDown(KeyCode.V))
+		// Riding needs the player in the door's trigger zone.
+		if (havePeople && Input.GetKeyDown(KeyCode.V))
 		{
 			// DoRide runs by name from FadeEffect, so renaming the method breaks the callback.
 			FadeEffect.DoFade(1f,this.gameObject,"DoRide",0f);

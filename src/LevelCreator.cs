@@ -24,6 +24,9 @@ public class LevelCreator : MonoBehaviour
 
     public void CheckParkingLotLastMissionWithLastParkingLot()
     {
-        CarParkGameRule.instanse.parkingLotArrow.SearchFirstMission();
+        if (CarParkGameRule.instanse.parkingLotArrow != null)
+        {
+            CarParkGameRule.instanse.parkingLotArrow.SearchFirstMission();
+        }
     }
 }

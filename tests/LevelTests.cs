@@ -232,7 +232,9 @@ public class LevelTests : Level
         Assert.Same(Rule.player.transform, Rule.followCamera.target);
         Run("hold UpArrow 1");
         Assert.Equal(0f, Bus.speed);
-        Run("key V; wait 1");
+        Run("call BusDoor OnTriggerExit; key V; wait 1");
+        Assert.True(Rule.player.activeSelf);                    // away from the door
+        Run("call BusDoor OnTriggerEnter; key V; wait 1");
         Assert.False(Rule.player.activeSelf);
         Assert.Same(Bus.transform, Rule.followCamera.target);
         Assert.Equal("Camera2", Rule.followCamera.cameraName);
@@ -294,6 +296,49 @@ public class LevelTests : Level
         info.LoadInfo(Bus.transform);
         Assert.Equal(at, Bus.transform.position);
         Assert.Equal(0f, Bus.transform.eulerAngles.y, 3);
+    }
+}
+
+// Levels as a designer may set them up otherwise: in the editor, or with a shorter data file.
+public class EditedLevelTests : Level
+{
+    static void ToEditedLevel(System.Action<CarParkGameRule> edit)
+    {
+        var build = Host.SceneBuilder;
+        Host.SceneBuilder = n => { build(n); if (n == "ingameDay") edit(Obj("GameRule").GetComponent<CarParkGameRule>()); };
+        ToLevel();
+    }
+
+    [Fact]
+    public void LevelWithoutAnArrowStartsAndIsWon()
+    {
+        ToEditedLevel(r => Obj("ParkingLotArrow").SetActive(false));
+        Assert.Contains("Passengers: \"0/5\"", Screen());
+        Assert.Equal("Camera1", Rule.followCamera.cameraName);
+        Assert.False(Shown("FinalPoint"));
+        WinLevel1();
+    }
+
+    [Fact]
+    public void EditorLevelStartsAndItsClockCountsUp()
+    {
+        ToEditedLevel(r => { r.EditorLevel = true; r.levelCreator = ((GameObject)Object.Instantiate(Resources.Load("Level/Level1"))).GetComponent<LevelCreator>(); });
+        Assert.Equal(5, Rule.peopleList.Count);
+        float time = Rule.time;
+        Run("wait 2");
+        Assert.Equal(time + 2, Rule.time, 0.1f);
+    }
+
+    [Fact]
+    public void WinningTheLastLevelStillPays()
+    {
+        var lines = Resources.Load<TextAsset>("gde_data").text.Split('\n');
+        GameDataEditor.GDEDataManager.Init(string.Join("\n", System.Array.FindAll(lines, l => !l.Contains("\"Level2\""))));
+        CarParkGameRule.LoadCurrentLevel();
+        Run("wait 1.2");
+        WinLevel1();
+        Assert.True(User.money > 1000);
+        Assert.Contains("TotalBonus: \"" + (User.money - 500) + "\"", Screen());
     }
 }
 
