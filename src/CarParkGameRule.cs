@@ -577,9 +577,9 @@ public class CarParkGameRule : MonoBehaviour
         uiCtrl.SetWinInfo("x"+ realStarsCount, "x" + Main.Sington().GetNowLevelData(level).money, totalBonusStar, "x" +( int)time+"s", "x" + timeRation.ToString(), (int)(time*timeRation), "x" + GetCurrentInCarDancePeople().ToString(), "x" + goodRewardRation, GetCurrentInCarDancePeople() * goodRewardRation);
         // Time and passenger bonus: e.g. 42.7 s left with ratio 1 gives 42, and 5 aboard at 100
         // each gives 500.
-        int aa = (int)(time * timeRation) + GetCurrentInCarDancePeople() * goodRewardRation;
-        uiCtrl.setTotalBonus(totalBonusStar+aa);
-        Main.Sington().GetUserData().money = Main.Sington().GetUserData().money+totalBonusStar + aa;
+        int timeAndGoodBonus = (int)(time * timeRation) + GetCurrentInCarDancePeople() * goodRewardRation;
+        uiCtrl.setTotalBonus(totalBonusStar+timeAndGoodBonus);
+        Main.Sington().GetUserData().money = Main.Sington().GetUserData().money+totalBonusStar + timeAndGoodBonus;
 
         DOVirtual.DelayedCall(tweenTime +0.8f, () => {
             RatemeLevelHandler.GetInstance().CompleteLevel(Main.Sington().GetUserData().nowlevel.ToString(), showWinOver);
@@ -688,15 +688,15 @@ public class CarParkGameRule : MonoBehaviour
     [ContextMenu("MissionLeftCount")]
     public int MissionLeftCount()
     {
-        int aa = 0;
+        int leftCount = 0;
         for (int i = 0; i < levelCreator.motorGetOnAreaList.Count; i++)
         {
             if (levelCreator.motorGetOnAreaList[i]!=null&&levelCreator.motorGetOnAreaList[i]!= currentParkingMission)
             {
-                aa++;
+                leftCount++;
             }
         }
-        return aa;
+        return leftCount;
     }
 
     public void ChangeCameraByName(string targetCameraName,bool ignoreTimedeltaTime=false)
@@ -747,16 +747,16 @@ public class CarParkGameRule : MonoBehaviour
 
     public int GetCurrentInCarDancePeople()
     {
-        int dd=0;
+        int inCarCount=0;
         for (int i = 0; i < peopleList.Count; i++)
         {
             if(peopleList[i].HasGetOn())
             {
-                dd++;
+                inCarCount++;
                 
             }
         }
-        return dd;
+        return inCarCount;
     }
     public int GetTotalPeople()
     {

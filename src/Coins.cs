@@ -78,17 +78,17 @@ public class Coins : MonoBehaviour
 	public static string ToSeparatedNumber (string targetString, int targetSeparatedCount = 3, string targetSeparatedString = ",")
 	{
 		string resultString = targetString;
-		int temp = 0;
+		int digitCount = 0;
 		int pointLength = targetString.LastIndexOf (".");
 		if (pointLength == -1)
 			pointLength = targetString.Length;
 		// Walking right to left keeps earlier insertion points valid, since inserts only shift
 		// characters to the right.
 		for (int i = pointLength - 1; i >= 0; i--) {
-			temp++;
+			digitCount++;
 			// i != 0 stops a leading separator, e.g. "123" stays "123" and not ",123".
-			if (temp % targetSeparatedCount == 0 && temp != 0 && i != 0) {  
-				Debug.Log ("temp : " + temp + " Index : " + i);
+			if (digitCount % targetSeparatedCount == 0 && digitCount != 0 && i != 0) {  
+				Debug.Log ("temp : " + digitCount + " Index : " + i);
 				resultString = resultString.Insert (i, targetSeparatedString);
 			}
 		}

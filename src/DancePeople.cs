@@ -43,7 +43,7 @@ public class DancePeople : MonoBehaviour
 	/// </summary>
 	public float CaculateWalkTime ()
 	{
-		float targetTime = 0;
+		float totalDistance = 0;
 		Vector3 nowActionDistance = Vector3.zero;
 		for (int i = nowPoint; i < walkPoints.Length; i++) {
 			if (i == nowPoint) {
@@ -52,9 +52,9 @@ public class DancePeople : MonoBehaviour
 				nowActionDistance = walkPoints [i].position - walkPoints [i - 1].position;
 			}
 			nowActionDistance.y = 0;
-			targetTime += nowActionDistance.magnitude;
+			totalDistance += nowActionDistance.magnitude;
 		}
-		walkTime = targetTime / walkForwardSpeed;
+		walkTime = totalDistance / walkForwardSpeed;
 		return walkTime;
 	}
 

@@ -71,12 +71,12 @@ public class Garage : SDKComponent
             // Local position and rotation are saved before reparenting and restored after, so each
             // prefab keeps its own offsets under busSpace.
             Vector3 localPos = obj.transform.localPosition;
-            Vector3 localScale = obj.transform.localRotation.eulerAngles;
+            Vector3 localEulerAngles = obj.transform.localRotation.eulerAngles;
             obj.transform.parent = busSpace;
             if(obj.GetComponent<ShowCarCameraInfo>() && busSpace.GetComponent<CameraSwitchControl>())
                 busSpace.GetComponent<CameraSwitchControl>().carCameraList.Add(obj.GetComponent<ShowCarCameraInfo>());
             obj.transform.localPosition = localPos;
-            obj.transform.localRotation = Quaternion.Euler(localScale);
+            obj.transform.localRotation = Quaternion.Euler(localEulerAngles);
             carShows.Add(obj);
             // Starts on the player's saved car; stays at 0 if no key matches.
             if (cars[i].Key == Main.Sington().GetUserData().nowcar)

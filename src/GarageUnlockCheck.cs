@@ -53,16 +53,16 @@ public class GarageUnlockCheck : MonoBehaviour {
 
 	public bool CheckUpgrade(GameDataEditor.GDECarData targetCar,int coinCount)
 	{
-		bool r=false;
+		bool result=false;
 
 		// Level 5 is treated as the cap, so no upgrade is flagged there whatever the coin count.
 		if(targetCar.currentLevel!=5
 		   &&coinCount>=targetCar.upgradeMoney)
 		{
-			r=true;
+			result=true;
 		}
 
-		return r;
+		return result;
 	}
 
 	/// <summary>
@@ -70,34 +70,34 @@ public class GarageUnlockCheck : MonoBehaviour {
 	/// </summary>
 	public bool CheckBuyCar(List<GameDataEditor.GDECarData> carList,int coinCount)
 	{
-		bool r=false;
+		bool result=false;
 
 		for(int i=0;i<carList.Count;i++)
 		{
 			if(!carList[i].isunlcok
 			   && coinCount>=carList[i].money)
 			{
-				r=true;
+				result=true;
 			}
 		}
 
-		return r;
+		return result;
 	}
 
 	bool CheckItemUnlock(List<GameDataEditor.GDEItemData> itemList,int coinCount)
 	{
-		bool r=false;
+		bool result=false;
 
 		for(int i=0;i<itemList.Count;i++)
 		{
 			if(!itemList[i].isunlcok
 			   && coinCount>=itemList[i].money)
 			{
-				r=true;
+				result=true;
 			}
 		}
 
-		return r;
+		return result;
 	}
 
 	void Start () {

@@ -173,25 +173,25 @@ public class ItemBuyButton : MonoBehaviour {
 		
 		// Halving the colour dims it; alpha is reset to 1 so the icon stays opaque, e.g. white
 		// becomes grey 0.5.
-		Color temColor=data.paintcolor*0.5f;
+		Color dimColor=data.paintcolor*0.5f;
 		
 		if(type==ItemType.paint)
-		{temColor.a=1;
-			paintColor.color=temColor;
+		{dimColor.a=1;
+			paintColor.color=dimColor;
 		}
 		
 		if(type==ItemType.wheel)
 		{
-			temColor=Color.white*0.5f;
-			temColor.a=1;
+			dimColor=Color.white*0.5f;
+			dimColor.a=1;
 
 
 			paintColor.sprite=Resources.Load<Sprite>("Icon/"+data.icon);
 
 		}	
-		temColor=Color.white*0.5f;
-		temColor.a=1;
-		button.color=temColor;
+		dimColor=Color.white*0.5f;
+		dimColor.a=1;
+		button.color=dimColor;
 		
 		
 		carlock.gameObject.SetActive(true);

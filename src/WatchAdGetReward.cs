@@ -99,17 +99,17 @@ public class WatchAdGetReward : SDKComponent
         {
             double nowTime = NowSeconds();
             // Remaining seconds; for example, 125.7 gives minute 2 and second 5, shown as "02:05".
-            float lostTime = (float)(lastTime - nowTime);
+            float leftTime = (float)(lastTime - nowTime);
 
-            int minute = (int)(lostTime / 60);
-            int second = (int)(lostTime - minute * 60);
+            int minute = (int)(leftTime / 60);
+            int second = (int)(leftTime - minute * 60);
 
             if (text != null)
             {
                 text.text = minute.ToString("00") + ":" + second.ToString("00");
             }
             // Restoring CanWatch here means a restart after the deadline does not wait again.
-            if (lostTime <= 0)
+            if (leftTime <= 0)
             {
                 wait = false;
                 PlayerPrefs.SetInt(keyWord + "CanWatch", 1);
