@@ -770,8 +770,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void OnSkipButtonClick()
     {
-        bool skipUI = true;
-        skipUI = busRoadInfo.NeedSkip();
+        bool skipUI = busRoadInfo.NeedSkip();
         if (currentParkingMission!=null)
         {
             skipUI = true;

@@ -14,7 +14,7 @@ public class Cover : MonoBehaviour
 	#region Init
 	void Start ()
 	{
-		var serviceManager = Main.Sington ();
+		Main.Sington ();
 		UITween.ShowTween ("Cover");
 		// Toggles start from the saved volumes; only zero counts as off.
 		if (PersistentAudioSettings.MixerVolume == 0f)

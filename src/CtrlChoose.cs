@@ -32,9 +32,9 @@ public class CtrlChoose : MonoBehaviour {
     {
         Debug.Log("Toggle Choose Control : " + isFirstStartGame);
         if (firstSetControlType != null)
-            firstSetControlType.gameObject.SetActive(isFirstStartGame);
+            firstSetControlType.SetActive(isFirstStartGame);
         if (hasSetControlType != null)
-            hasSetControlType.gameObject.SetActive(!isFirstStartGame);
+            hasSetControlType.SetActive(!isFirstStartGame);
     }
     public static int GetButtonType(int defaultValue)
     {

@@ -249,7 +249,7 @@ public class DancePeople : MonoBehaviour
     }
     public Vector3 GetGroundPosition(Vector3 sourcePosition)
     {
-        return  SetGroundPosition.GetGroundPosition(sourcePosition, groundDetectOffset, (int)groundLayer);
+        return  SetGroundPosition.GetGroundPosition(sourcePosition, groundDetectOffset, groundLayer);
     }
     /// <summary>
     /// True when idle, and also during any get-off walk.

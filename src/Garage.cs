@@ -206,7 +206,7 @@ public class Garage : SDKComponent
         handingInfo.Init(maxHandingValue, maxHanding);
         handingInfo.FreshInfo(currentHanding);
         // maxLevel of zero would divide by zero here.
-        levelFill.fillAmount = (float)GetNowCar().currentLevel / (float)GetNowCar().maxLevel;
+        levelFill.fillAmount = (float)GetNowCar().currentLevel / GetNowCar().maxLevel;
         if (GetNowCar().currentLevel >= GetNowCar().maxLevel)
         {
             UITween.HideTween("Upgrade");

@@ -12,7 +12,7 @@ public class TransformInfo
 	{
 		position=targetTransform.position;
 
-		rotation=targetTransform.transform.rotation.eulerAngles;
+		rotation=targetTransform.rotation.eulerAngles;
 
 	}
 
@@ -21,6 +21,6 @@ public class TransformInfo
 		targetTransform.position=position;
 		// Rebuilding from Euler angles can produce a different but equivalent angle set from the
 		// one saved.
-		targetTransform.transform.rotation=Quaternion.Euler(rotation);
+		targetTransform.rotation=Quaternion.Euler(rotation);
 	}
 }
