@@ -70,7 +70,7 @@ public class Coins : MonoBehaviour
 
 	}
 	/// <summary>
-	/// Tos the separated number.
+	/// Groups the digits before the decimal point, e.g. "1234567" gives "1,234,567".
 	/// </summary>
 	/// <param name="targetString">Target string.</param>
 	/// <param name="targetSeparatedCount">Target separated count.</param>
